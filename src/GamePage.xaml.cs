@@ -95,6 +95,7 @@ namespace FruitMemory4
             {
                 while (iCount == 0 || iCount >= 6) // create a new matrix while the correct image count is out of range
                 {
+                    iCount = 0;
                     matrixImageNum = new int[ROW, COL];
                     // make sure the unique images are there in the matrix atleast once
                     
