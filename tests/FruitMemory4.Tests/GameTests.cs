@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using FruitMemory4;
 using Microsoft.Phone.Controls;
 using Xunit;
 
@@ -61,8 +60,8 @@ namespace FruitMemory4.Tests
             Assert.IsType<GamePage>(Page);
             Grid board = Named<Grid>("ContentPanel");
             Assert.Equal((rows, columns), (board.RowDefinitions.Count, board.ColumnDefinitions.Count));
-            Assert.Equal(rows * columns, board.Children.Count(e => ((Border)e).Name?.StartsWith("Cover") == true));
-            Assert.Equal(fruits, board.Children.Count(e => ((Border)e).Name == null));
+            Assert.Equal(rows * columns, board.Children.Cast<Border>().Count(e => e.Name?.StartsWith("Cover") == true));
+            Assert.Equal(fruits, board.Children.Cast<Border>().Count(e => e.Name == null));
         }
 
         [Theory]
@@ -80,7 +79,7 @@ namespace FruitMemory4.Tests
             Assert.Equal(right ? 1 : 0, Named<Ellipse>("TickImage").Opacity);
             Assert.Equal(right ? 0 : 1, Named<Ellipse>("CrossImage").Opacity);
             Wait(0.5);
-            Assert.Equal(2 * fruits.Length, Named<Grid>("ContentPanel").Children.Count(e => ((Border)e).Name == null));
+            Assert.Equal(2 * fruits.Length, Named<Grid>("ContentPanel").Children.Cast<Border>().Count(e => e.Name == null));
         }
 
         [Fact]
