@@ -96,9 +96,9 @@ namespace System.Windows
                     {
                         // a property element: Grid.RowDefinitions, Grid.Resources, Ellipse.Projection
                         PropertyInfo property = target.GetType().GetProperty(name[1]);
+                        object value = property.GetValue(target);
                         foreach (XElement item in child.Elements())
                         {
-                            object value = property.GetValue(target);
                             if (value is IDictionary resources)
                                 resources[(string)item.Attribute(Xaml + "Key") ?? (string)item.Attribute(Xaml + "Name")] = Create(item);
                             else if (value is IList list)

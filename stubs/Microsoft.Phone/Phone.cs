@@ -1,6 +1,7 @@
 // Stand-in for the Windows Phone runtime: the page and the frame of Microsoft.Phone.Controls, and the navigation of System.Windows.Navigation.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Navigation;
@@ -32,8 +33,8 @@ namespace Microsoft.Phone.Controls
             var page = (PhoneApplicationPage)Activator.CreateInstance(app.GetType(pageClass));
             page.NavigationService = new NavigationService(this);
             if (parts.Length > 1)
-                foreach (string pair in parts[1].Split('&'))
-                    page.NavigationContext.QueryString[pair.Split('=')[0]] = Uri.UnescapeDataString(pair.Split('=')[1]);
+                foreach (string[] pair in parts[1].Split('&').Select(pair => pair.Split('=')))
+                    page.NavigationContext.QueryString[pair[0]] = Uri.UnescapeDataString(pair[1]);
             var e = new NavigationEventArgs();
             (Content as PhoneApplicationPage)?.OnNavigatedFrom(e);
             Content = page;
