@@ -274,6 +274,8 @@ namespace FruitMemory4
         private void coverImage_Tap(object sender, GestureEventArgs e)
         {
             Border img = sender as Border;
+            //a cover counts once a question
+            img.Tap -= new EventHandler<GestureEventArgs>(coverImage_Tap);
             int iRow = Grid.GetRow(img);
             int iCol = Grid.GetColumn(img);
             
@@ -430,6 +432,11 @@ namespace FruitMemory4
             iCorrectCount = 0;
             iCorrectImage = 0;
             matrixImage = null;
+            //remove the previous question's images, the covers come first
+            while (ContentPanel.Children.Count > ROW * COL)
+            {
+                ContentPanel.Children.RemoveAt(ROW * COL);
+            }
             //stop the flip animations
             for (int i = 0; i < ROW; i++)
             {

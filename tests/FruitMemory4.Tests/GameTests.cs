@@ -18,7 +18,6 @@ namespace FruitMemory4.Tests
     public class GameTests
     {
         private readonly App app = new App();
-        private int fruitsOfEarlierQuestions;
 
         public GameTests()
         {
@@ -36,16 +35,24 @@ namespace FruitMemory4.Tests
         private static string ImageOf(object element) =>
             Path.GetFileName(((BitmapImage)((ImageBrush)((element as Border)?.Background ?? (element as Ellipse)?.Fill)).ImageSource).UriSource.OriginalString);
 
+        private void TapCoverOf(Border fruit) => Tap("Cover" + Grid.GetRow(fruit) + "_" + Grid.GetColumn(fruit));
+
+        // the fruits on the board, and of those the asked ones
+        private (Border[] All, Border[] Asked) Fruits()
+        {
+            Border[] fruits = Named<Grid>("ContentPanel").Children.Cast<Border>().Where(e => e.Name == null).ToArray();
+            string asked = ImageOf(Named<Grid>("QGrid").Children[1]);
+            return (fruits, fruits.Where(f => ImageOf(f) == asked).ToArray());
+        }
+
         // after the question's 3.5 s showing, taps the covers over every asked fruit, or over one other fruit; returns the question's fruits
         private Border[] Answer(bool right)
         {
             Wait(3.5);
-            Border[] fruits = Named<Grid>("ContentPanel").Children.Cast<Border>().Where(e => e.Name == null).Skip(fruitsOfEarlierQuestions).ToArray();
-            string asked = ImageOf(Named<Grid>("QGrid").Children[1]);
-            foreach (Border fruit in fruits.Where(f => (ImageOf(f) == asked) == right).Take(right ? fruits.Length : 1))
-                Tap("Cover" + Grid.GetRow(fruit) + "_" + Grid.GetColumn(fruit));
-            fruitsOfEarlierQuestions += fruits.Length;
-            return fruits;
+            var fruits = Fruits();
+            foreach (Border fruit in right ? fruits.Asked : fruits.All.Except(fruits.Asked).Take(1))
+                TapCoverOf(fruit);
+            return fruits.All;
         }
 
         [Theory]
@@ -79,7 +86,26 @@ namespace FruitMemory4.Tests
             Assert.Equal(right ? 1 : 0, Named<Ellipse>("TickImage").Opacity);
             Assert.Equal(right ? 0 : 1, Named<Ellipse>("CrossImage").Opacity);
             Wait(0.5);
-            Assert.Equal(2 * fruits.Length, Named<Grid>("ContentPanel").Children.Cast<Border>().Count(e => e.Name == null));
+            Border[] next = Fruits().All;
+            Assert.Equal(fruits.Length, next.Length);
+            Assert.Empty(next.Intersect(fruits));
+        }
+
+        [Fact]
+        public void CoverTappedAgainCountsOnce()
+        {
+            Tap("hard");
+            Wait(3.5);
+            while (Fruits().Asked.Length < 2)
+            {
+                TapCoverOf(Fruits().All.Except(Fruits().Asked).First());
+                Wait(1 + 3.5);
+            }
+            Border[] asked = Fruits().Asked;
+            foreach (Border fruit in Enumerable.Repeat(asked[0], asked.Length))
+                TapCoverOf(fruit);
+
+            Assert.Equal("0", Named<TextBlock>("textScore").Text);
         }
 
         [Fact]
