@@ -226,7 +226,7 @@ namespace FruitMemory4
 
                     matrixCover[i, j].SetValue(Canvas.ZIndexProperty, 1);
                     matrixCover[i, j].Tap += new EventHandler<GestureEventArgs>(coverImage_Tap);
-                    Storyboard.SetTarget((arrSB[i, j].Children[0] as DoubleAnimationUsingKeyFrames), (matrixCover[i, j].Projection as PlaneProjection));
+                    Storyboard.SetTarget(arrSB[i, j].Children[0], matrixCover[i, j].Projection);
                 }
             }
             //set number of visible images to minimum
@@ -416,7 +416,7 @@ namespace FruitMemory4
 
             QGrid.RenderTransform = tt;
             
-            Storyboard.SetTarget(sbQuestion.Children[0] as DoubleAnimationUsingKeyFrames, QGrid.RenderTransform);
+            Storyboard.SetTarget(sbQuestion.Children[0], QGrid.RenderTransform);
         }
 
         private void resetForQ()
@@ -469,7 +469,7 @@ namespace FruitMemory4
                         Grid.SetColumn(img, j);
                         
                         sbRotateCard.Children.Add(arrDAnim[k]);
-                        Storyboard.SetTarget(arrDAnim[k], matrixCover[i, j].Projection as PlaneProjection);
+                        Storyboard.SetTarget(arrDAnim[k], matrixCover[i, j].Projection);
                         k++;
                     }
                 }
