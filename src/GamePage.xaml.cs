@@ -500,11 +500,11 @@ namespace FruitMemory4
                 iTickerCount++;
                 if (iTickerCount % 10 == 0)
                 {
-                    Int16 iMin = Int16.Parse(textTimeLeft.Text.Split(':')[1]);
-                    if (iMin > 0)
+                    Int16 iSec = Int16.Parse(textTimeLeft.Text.Split(':')[1]);
+                    if (iSec > 0)
                     {
-                        iMin--;
-                        textTimeLeft.Text = "00:" + (iMin.ToString("00"));
+                        iSec--;
+                        textTimeLeft.Text = "00:" + (iSec.ToString("00"));
                     }
                     else
                     {
