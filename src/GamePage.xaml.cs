@@ -448,11 +448,11 @@ namespace FruitMemory4
             QGrid.Opacity = 1;
             sbRotateCard.Children.Clear();
         }
-        private void initQ(int iNumOfQs)
+        private void initQ(int iNumOfImages)
         {
             resetForQ();
 
-            Question q = new Question(iNumOfQs);
+            Question q = new Question(iNumOfImages);
             matrixImage = q.getMatrix();
             int k = 0;
             for (int i = 0; i < ROW; i++)
