@@ -33,7 +33,7 @@ namespace FruitMemory4
         static int MIN_VIS_IMAGES;
 
         private DispatcherTimer dt;
-        private DateTime dtStar = System.DateTime.Now;
+        private DateTime dtStart = System.DateTime.Now;
         
         //game related logic
         private int iCurrentQuestion = 0;
